@@ -1,0 +1,80 @@
+using MalbersAnimations;
+using UnityEngine;
+
+/// <summary>
+/// Turns toward the Player-tagged object and fires fireball prefabs at it on a repeating timer.
+/// </summary>
+public class Canon : MonoBehaviour
+{
+    public GameObject fireBall;
+
+    public Transform firePos;
+
+    public Transform target;
+
+    GameObject bullet;
+
+    public int startFireIn = 5;
+
+    public int fireTimeRepeat = 2;
+
+    public int destroyPower = 5;
+
+    public float reachTime = 5.0f;
+
+    // Use this for initialization
+    void Start()
+    {
+        // Fire starts after a fixed 10 s; startFireIn is not used.
+        InvokeRepeating("Fire", 10, fireTimeRepeat);
+        InvokeRepeating("FindNow", 0,1);
+    }
+    private void OnDisable()
+    {
+        CancelInvoke("Fire");
+        CancelInvoke("FindNow");
+    }
+    /// <summary>
+    /// OnEnable cancels the repeats too, and Start only runs once, so after a disable/enable the
+    /// cannon never fires or retargets again.
+    /// </summary>
+    private void OnEnable()
+    {
+        CancelInvoke("Fire");
+        CancelInvoke("FindNow");
+    }
+
+    void FindNow()
+    {
+        if(GameObject.FindGameObjectWithTag("Player"))
+        target = GameObject.FindGameObjectWithTag("Player").transform;
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        if (target)
+        {
+            gameObject.transform.LookAt(target);
+        }
+    }
+
+    void Fire()
+    {
+        if (target)
+        {
+            // Once the game is over, firing stops for good.
+            if (FindObjectOfType<GameManager>().isOver)
+            {
+                CancelInvoke("Fire");
+                return;
+            }
+            GameObject objccc = Instantiate(fireBall, firePos.transform.position, new Quaternion(firePos.localEulerAngles.x, firePos.localEulerAngles.y, firePos.localEulerAngles.z,0));
+            objccc.GetComponent<MakeDamage>().damageMultiplier = destroyPower;
+            objccc.transform.rotation = firePos.transform.rotation;
+            // Fireballs are removed after 3 s whether they hit or not.
+            Destroy(objccc, 3);
+        }
+    }
+
+
+}
