@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
 using Fabric.Answers;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Main menu: first-launch demo, name and gender entry, the story slides, and the store and exit

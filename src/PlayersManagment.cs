@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.ootii.Cameras;
 using MalbersAnimations;
-using totaldebug.Analytics;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MalbersAnimations.Controller;
 using MalbersAnimations;
 using com.ootii.Cameras;
 

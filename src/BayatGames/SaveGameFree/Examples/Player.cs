@@ -2,10 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using BayatGames.SaveGameFree;
-using UnityEngine.Advertisements;
-using Jalvidex;
 using MalbersAnimations;
-using totaldebug.Analytics;
 
 namespace BayatGames.SaveGameFree.Examples
 {

@@ -1,0 +1,8 @@
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static void Demo() { }
+        static void GamePlay() { }
+    }
+}
