@@ -32,6 +32,7 @@ namespace Host
             ZalrefenSdk.adsReady = true;
             Scenes.Register();
             Engine.LoadScene(scene);
+            Engine.Step();
         }
 
         void Print(string line) { Console.WriteLine(line); output.AppendLine(line); }
@@ -40,9 +41,8 @@ namespace Host
         public string Run(string line)
         {
             current = this;
-            output.Clear();
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || Ended) return "";
+            if (words.Length == 0 || Ended) words = new[] { "wait" };
             string Arg(int i) { return words.Length > i ? words[i] : ""; }
             switch (words[0])
             {
@@ -73,7 +73,9 @@ namespace Host
                 case "quit": Ended = true; Print("quit"); break;
                 default: Print("unknown command: " + words[0]); break;
             }
-            return output.ToString();
+            var printed = output.ToString();
+            output.Clear();
+            return printed;
         }
 
         static int Seconds(string s)
