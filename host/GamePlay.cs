@@ -147,7 +147,7 @@ namespace Host
             var tasks = Obj<TaskManagement>("TaskManagement");
             tasks.shield = false;
             tasks.shakingCam = fightCam.gameObject;
-            tasks.btnShield = Obj<Button>("btnShield");
+            tasks.btnShield = Obj<Button>("btnShield", false);
             Obj<Image>("shieldFill", true, tasks.btnShield.gameObject);
             Obj("shieldReady", false, tasks.btnShield.gameObject);
 

@@ -23,6 +23,7 @@ namespace Host
             player.myCam = cam;
             player.layers.value = 512;
             player.breathFire = breath;
+            player.shield = true;
             player.simpleFire = !breath;
             player.fireBall = fireball;
             player.firePos = Obj("firePos", true, g, 0, 0, 1.5f).transform;

@@ -40,6 +40,11 @@ public abstract class GameTest
         return null;
     }
 
+    protected static System.Collections.Generic.IEnumerable<Transform> Children(Transform t)
+    {
+        for (int i = 0; i < t.childCount; i++) yield return t.GetChild(i);
+    }
+
     protected static void NoErrors(string output)
     {
         Assert.DoesNotContain("Error:", output);
