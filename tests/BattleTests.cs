@@ -265,4 +265,161 @@ public class BattleTests : GameTest
         Assert.True(Obj("pnGamePlay").activeSelf);
         NoErrors(output);
     }
+
+    [Fact]
+    public void WinningCountsTheRewardsUpAndRaisesTheLevels()
+    {
+        Preferences.Instance.GameLevel = 1;
+        var output = ToFight() + Run("tap buildingA", "wait 0.3", "tap buildingB", "wait 2.5");
+        Assert.Equal("100%", Text("percentText"));
+        Assert.False(Obj("pnLevelComplete").activeSelf);
+        output += Run("wait 3");
+        Assert.True(Obj("pnLevelComplete").activeSelf && !Obj("pnGamePlay").activeSelf);
+        Assert.True(Obj("completePicture0").activeSelf && !Obj("completePicture1").activeSelf);
+        Assert.Equal("Anthro", Text("playerName"));
+        Assert.Equal(2, Preferences.Instance.GameLevel);
+        Assert.Equal(1, Preferences.Instance.Canon);
+        Assert.Equal(33 - 10 + 6, Preferences.Instance.Food);
+        Assert.Contains("Answers LevelEnd: Fight Completed", output);
+        output += Run("wait 2.1");
+        Assert.False(Obj("Anthro").activeInHierarchy);
+        output += Run("wait 3");
+        Assert.Equal(new[] { "100%", "10", "6", "8" }, new[] { "attackFillText", "txtGem", "txtFood", "txtWood" }.Select(Text));
+        Assert.True(Obj("btnRetunHome").activeSelf);
+        Assert.Equal(1, Obj("levelFillImage").GetComponent<Image>().fillAmount);
+        Assert.Equal(2, SaveGame.Load("Anthro", 1));
+        Assert.Equal(0f, SaveGame.Load("Anthrop", 1f));
+        Assert.Contains("Loaded scene GamePlay", Run("click GameManager btn_Replay", "wait 0.1"));
+        Assert.DoesNotContain("Loaded scene", Run("click GameManager btn_MainMenu", "wait 0.4"));
+        Assert.Contains("Loaded scene MainMenu", Run("wait 0.2"));
+        NoErrors(output);
+    }
+
+    [Theory]
+    [InlineData(2, 2, 1)]
+    [InlineData(3, 1, 1)]
+    [InlineData(10, 1, 2)]
+    [InlineData(20, 2, 3)]
+    public void CannonCountGrowsAtLevelTwoAndEveryTenthLevel(int level, int before, int after)
+    {
+        Preferences.Instance.GameLevel = level;
+        Preferences.Instance.Canon = before;
+        Start("GamePlay");
+        Run("click GameComplexity IncreaseComplexity");
+        Assert.Equal(level == 2 ? before + 1 : after, Preferences.Instance.Canon);
+    }
+
+    [Fact]
+    public void LevelProgressFillsByTheDragonsLevel()
+    {
+        SaveGame.Save("Anthro", 2);
+        SaveGame.Save("Anthrop", 0.6f);
+        ToFight();
+        Script<BayatGames.SaveGameFree.Examples.Player>().addValueL2 = 0.5f;
+        Run("tap buildingA", "wait 0.3", "tap buildingB", "wait 10");
+        Assert.Equal(3, SaveGame.Load("Anthro", 1));
+        Assert.Equal(0f, SaveGame.Load("Anthrop", 1f));
+
+        SaveGame.Save("Anthrop", 0.2f);
+        ToFight();
+        Script<BayatGames.SaveGameFree.Examples.Player>().addValueL3 = 0.3f;
+        Run("tap buildingA", "wait 0.3", "tap buildingB", "wait 10");
+        Assert.Equal(3, SaveGame.Load("Anthro", 1));
+        Assert.Equal(0.5f, SaveGame.Load("Anthrop", 1f), 3);
+    }
+
+    /// <summary>Three cannons and their breath take a dragon's 100 life in about 17 s of fire.</summary>
+    string ToDeath()
+    {
+        Preferences.Instance.GameLevel = 2;
+        Preferences.Instance.Canon = 3;
+        return ToFight() + Run("wait 16");
+    }
+
+    [Fact]
+    public void WatchingAnAdBringsTheSpareDragonIn()
+    {
+        var output = ToDeath();
+        var fallen = Obj("Anthro");
+        while (fallen.GetComponent<Animal>().life > 0) output += Run("wait 0.5");
+        output += Run("wait 1.5");
+        Assert.True(Obj("replacingWindwo").activeSelf);
+        Assert.False(Obj("pnGameOver").activeSelf);
+        var where = fallen.transform.position;
+        output += Run("click WatchToContinue WatchAd", "wait 0.9");
+        Assert.True(Obj("replacingWindwo").activeSelf);
+        output += Run("wait 0.2");
+        var spare = Script<WatchToContinue>().sparePlayers[0];
+        Assert.False(Obj("replacingWindwo").activeSelf);
+        Assert.True(spare.activeSelf && spare.GetComponent<MalbersInput>().alwaysForward && Obj("spareControls0").activeSelf);
+        Assert.Equal(143, spare.transform.position.y, 0);
+        Assert.Equal(where.x, spare.transform.position.x, 0);
+        Assert.Same(spare.transform, Script<CameraController>().Anchor);
+        Assert.False(fallen);
+        Assert.False(Obj("playerControls0"));
+        Assert.Contains("Ad: finished", output);
+        NoErrors(output);
+    }
+
+    [Fact]
+    public void CancellingTheAdEndsTheGameAndTheCannonsStop()
+    {
+        var output = ToDeath();
+        var fallen = Obj("Anthro");
+        while (!Obj("replacingWindwo").activeSelf) output += Run("wait 0.5");
+        output += Run("click WatchToContinue CancelVedio", "wait 1.9");
+        Assert.False(Obj("pnGameOver").activeSelf);
+        output += Run("wait 0.2");
+        Assert.True(Obj("pnGameOver").activeSelf && !Obj("pnGamePlay").activeSelf);
+        Assert.Equal("dragonPicture0", Obj("playerFaileImage").GetComponent<Image>().sprite.name);
+        Assert.Contains("Answers LevelEnd: Fail in fight", output);
+        output += Run("wait 3");
+        for (int i = 0; i < 8; i++) { Run("wait 0.5"); Assert.Null(Obj("canonFireball")); }
+        Assert.False(fallen.activeSelf);
+        NoErrors(output);
+    }
+
+    [Fact]
+    public void WithoutAnAdTheGameIsOver()
+    {
+        Preferences.Instance.GameLevel = 2;
+        Preferences.Instance.Canon = 3;
+        Start("GamePlay");
+        Run("ads off");
+        var output = Run("wait 4", "click StartScreens Attack", "wait 1.5", "click StartScreens ShowPlayerSpecWindow 0", "wait 1.2", "click StartScreens AttackBattle 10", "wait 8");
+        Obj("Anthro").GetComponent<Animal>().life = 5;
+        output += Run("wait 12");
+        Assert.False(Obj("replacingWindwo").activeSelf);
+        Assert.True(Obj("pnGameOver").activeSelf);
+        NoErrors(output);
+    }
+
+    [Fact]
+    public void RateUsComesEveryFifthLevelOnceTheTutorialIsDone()
+    {
+        Preferences.Instance.GameLevel = 5;
+        Preferences.Instance.FreshStart = 5;
+        Start("GamePlay");
+        Run("wait 2.9");
+        Assert.False(Obj("pnRateUs").activeSelf);
+        Run("wait 0.2");
+        Assert.True(Obj("pnRateUs").activeSelf);
+        Run("click GameManager CancelRatUs");
+        Assert.False(Obj("pnRateUs").activeSelf);
+        Assert.Equal(0, Preferences.Instance.Rate);
+        Run("click GameManager btn_Replay", "wait 3.1");
+        Assert.Contains("OpenURL: store://apps/rate-us", Run("click GameManager ClickRateUs"));
+        Assert.Equal(1, Preferences.Instance.Rate);
+        Run("click GameManager btn_Replay", "wait 3.1");
+        Assert.False(Obj("pnRateUs").activeSelf);
+
+        Preferences.Instance.Rate = 0;
+        Preferences.Instance.FreshStart = 4;
+        Run("click GameManager btn_Replay", "wait 3.1");
+        Assert.False(Obj("pnRateUs").activeSelf);
+        Preferences.Instance.FreshStart = 5;
+        Preferences.Instance.GameLevel = 6;
+        Run("click GameManager btn_Replay", "wait 3.1");
+        Assert.False(Obj("pnRateUs").activeSelf);
+    }
 }
