@@ -252,8 +252,8 @@ namespace BayatGames.SaveGameFree.Examples
                 // The meat tutorial step only advances once, while FreshStart is 4.
                 if(Preferences.Instance.FreshStart == 4)
                 {
-                    ShowDailogueForEggTokken();
                     Preferences.Instance.FreshStart = 5;
+                    ShowDailogueForEggTokken();
                 }
                 
             });
