@@ -66,17 +66,17 @@ public class SoundManagement : MonoBehaviour
     {
         if (Preferences.Instance.Music == 0)
         {
-            audioSourceMusic.enabled = true;
+            audioSourceMusic.enabled = false;
             Preferences.Instance.Music = 1;
-            btnMusicOf.SetActive(false);
-            btnMusicOn.SetActive(true);
+            btnMusicOf.SetActive(true);
+            btnMusicOn.SetActive(false);
         }
         else
         {
-            audioSourceMusic.enabled = false;
+            audioSourceMusic.enabled = true;
             Preferences.Instance.Music = 0;
-            btnMusicOf.SetActive(true);
-            btnMusicOn.SetActive(false);
+            btnMusicOf.SetActive(false);
+            btnMusicOn.SetActive(true);
         }
     }
 
@@ -84,17 +84,17 @@ public class SoundManagement : MonoBehaviour
     {
         if (Preferences.Instance.Sound == 0)
         {
-            audiosSourcSounds.enabled = true;
+            audiosSourcSounds.enabled = false;
             Preferences.Instance.Sound = 1;
-            btnSoundoff.SetActive(false);
-            btnSoundon.SetActive(true);
+            btnSoundoff.SetActive(true);
+            btnSoundon.SetActive(false);
         }
         else
         {
-            audiosSourcSounds.enabled = false;
+            audiosSourcSounds.enabled = true;
             Preferences.Instance.Sound = 0;
-            btnSoundoff.SetActive(true);
-            btnSoundon.SetActive(false);
+            btnSoundoff.SetActive(false);
+            btnSoundon.SetActive(true);
         }
     }
 }

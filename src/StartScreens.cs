@@ -704,7 +704,7 @@ public class StartScreens: MonoBehaviour
         rewardWindow.SetActive(true);
         score.UpdateGems(10);
         Invoke("HideRewardWindwo", 2f);
-        fabricCaller.RewardUsers(10, Preferences.Instance.GameLevel);
+        fabricCaller.RewardUsers(Preferences.Instance.GameLevel, 10);
         score.temGemCount = 0;
         
     }
