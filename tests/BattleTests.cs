@@ -384,9 +384,7 @@ public class BattleTests : GameTest
     {
         Preferences.Instance.GameLevel = 2;
         Preferences.Instance.Canon = 3;
-        Start("GamePlay");
-        Run("ads off");
-        var output = Run("wait 4", "click StartScreens Attack", "wait 1.5", "click StartScreens ShowPlayerSpecWindow 0", "wait 1.2", "click StartScreens AttackBattle 10", "wait 8");
+        var output = ToFight() + Run("ads off");
         Obj("Anthro").GetComponent<Animal>().life = 5;
         output += Run("wait 12");
         Assert.False(Obj("replacingWindwo").activeSelf);
