@@ -44,6 +44,15 @@ namespace Host
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || Ended) words = new[] { "wait" };
             string Arg(int i) { return words.Length > i ? words[i] : ""; }
+            try { Command(words, Arg); }
+            catch (FormatException) { Print("not a number in: " + line); }
+            var printed = output.ToString();
+            output.Clear();
+            return printed;
+        }
+
+        void Command(string[] words, Func<int, string> Arg)
+        {
             switch (words[0])
             {
                 case "wait": Frames(Seconds(Arg(1))); break;
@@ -73,9 +82,6 @@ namespace Host
                 case "quit": Ended = true; Print("quit"); break;
                 default: Print("unknown command: " + words[0]); break;
             }
-            var printed = output.ToString();
-            output.Clear();
-            return printed;
         }
 
         static int Seconds(string s)

@@ -41,19 +41,22 @@ public class SettingsTests : GameTest
         Preferences.Instance.FreshStart = 7;
         SaveGame.Save("CastleValue", 2);
         SaveGame.Save("DRAKE", 3);
+        SaveGame.Save("DRAKEp", 0.25f);
+        SaveGame.Save("eggPack0", 2);
         var host = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Host.dll") + " GamePlay")
         {
             RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
         };
         host.Environment["PERSISTENT_DATA_PATH"] = saves;
         using var run = Process.Start(host);
-        run.StandardInput.Write("prefs\nshow castle\nclick StartScreens Attack\nwait 1.5\nshow DRAKE\nquit\n");
+        run.StandardInput.Write("prefs\nshow castle\nwait 4\ntap Egg\nwait 0.1\nshow eggPack0\nclick StartScreens Attack\nwait 1.5\nshow DRAKE\nquit\n");
         var output = run.StandardOutput.ReadToEnd();
         run.WaitForExit();
         Assert.Contains("GameLevel=1 Gem=222 Player=0 UnlockPlayer=1 TutorialCount=0 UserName=Ann", output);
         Assert.Contains("FreshStart=7 OwnedPlayer=1 EggTokens=50", output);
         Assert.Contains("castle\n", output.Replace("\r", ""));
-        Assert.Contains("cardLevel, text \"Level3\"", output);
+        Assert.Contains("eggPack0, button off\n  open (inactive)\n  used\n", output.Replace("\r", ""));
+        Assert.Contains("cardProgress, image fill 0.25 alpha 1\n  cardLevel, text \"Level3\"", output.Replace("\r", ""));
     }
 
     [Fact]
