@@ -420,4 +420,41 @@ public class BattleTests : GameTest
         Run("click GameManager btn_Replay", "wait 3.1");
         Assert.False(Obj("pnRateUs").activeSelf);
     }
+
+    [Fact]
+    public void TutorialShowsOneStepOrDialogueAtATime()
+    {
+        Start("GamePlay");
+        Run("wait 3.6", "click panelTutorial ShowDailogue -2", "wait 0.1");
+        Assert.True(Obj("tutorialStep0").activeSelf && !Obj("dialogue0").activeSelf);
+        Run("click panelTutorial ActiveNewObject 3");
+        Assert.True(Obj("tutorialStep3").activeSelf && !Obj("tutorialStep0").activeSelf);
+        Assert.Equal(2, Preferences.Instance.FreshStart);
+        Run("click panelTutorial ShowDailogue 9", "click panelTutorial ActiveNewObject 1");
+        Assert.True(Obj("dialogue9").activeSelf && !Obj("tutorialStep1").activeSelf);
+        Run("wait 5");
+        Assert.False(Obj("panelTutorial").activeSelf);
+
+        Preferences.Instance.FreshStart = 5;
+        Start("GamePlay");
+        Run("wait 1", "click panelTutorial ActiveNewObject 3", "click panelTutorial ShowDailogue -3");
+        Assert.Equal(5, Preferences.Instance.FreshStart);
+        Assert.False(Obj("panelTutorial").activeSelf);
+    }
+
+    [Fact]
+    public void AFightEndsOnlyOnce()
+    {
+        ToFight();
+        Run("click GameManager GameOver", "click GameManager LevelComplete", "wait 3.5");
+        Assert.True(Obj("pnGameOver").activeSelf);
+        Assert.False(Obj("pnLevelComplete").activeSelf);
+        Assert.Equal(0, Preferences.Instance.GameLevel);
+
+        ToFight();
+        Run("click GameManager LevelComplete", "click GameManager GameOver", "wait 3.5");
+        Assert.True(Obj("pnLevelComplete").activeSelf);
+        Assert.False(Obj("pnGameOver").activeSelf);
+        Assert.Equal(1, Preferences.Instance.GameLevel);
+    }
 }
