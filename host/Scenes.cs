@@ -83,19 +83,16 @@ namespace Host
                     else if (t == typeof(GameObject)) f.SetValue(script, Named(f.Name) ?? Obj(f.Name, false));
                     else if (t == typeof(Transform)) f.SetValue(script, (Named(f.Name) ?? Obj(f.Name)).transform);
                     else if (typeof(MonoBehaviour).IsAssignableFrom(t) && t.Namespace != "UnityEngine.UI")
-                        f.SetValue(script, Engine.Objects.Select(g => g.GetComponent<MonoBehaviour>(t)).FirstOrDefault(c => c != null));
+                        f.SetValue(script, Engine.Objects.Select(g => Of(g, t)).FirstOrDefault(c => c != null));
                     else if (typeof(Component).IsAssignableFrom(t) && t != typeof(Camera))
                     {
                         var g = Named(f.Name) ?? Obj(f.Name);
-                        f.SetValue(script, g.GetComponents<Component>().FirstOrDefault(t.IsInstanceOfType) ?? g.AddComponent(t));
+                        f.SetValue(script, Of(g, t) ?? g.AddComponent(t));
                     }
                 }
         }
 
-        static T GetComponent<T>(this GameObject g, Type type) where T : Component
-        {
-            return g.GetComponents<T>().FirstOrDefault(type.IsInstanceOfType);
-        }
+        static Component Of(GameObject g, Type type) { return g.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType); }
 
         static GameObject Named(string name) { return Engine.Objects.FirstOrDefault(g => g.name == name); }
     }

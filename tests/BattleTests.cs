@@ -95,7 +95,7 @@ public class BattleTests : GameTest
         Assert.Equal(400 * k, dragon.transform.position.x, 0);
         Assert.Same(dragon.transform, Script<CameraController>().Anchor);
         Assert.True(dragon.GetComponent<MalbersInput>().alwaysForward);
-        Assert.DoesNotContain(Children(kingdoms[k].transform), t => t.CompareTag("Canon") && t.gameObject.activeSelf);
+        Assert.DoesNotContain(Children(kingdoms[k].transform), t => t.gameObject.CompareTag("Canon") && t.gameObject.activeSelf);
         Assert.Equal("0", Text("percentText"));
         Assert.True(Obj("tutorialStep3").activeSelf);
         Assert.True(Obj("btnLeft").GetComponent<Image>().raycastTarget && Obj("btnRigh").GetComponent<Image>().raycastTarget);
@@ -197,8 +197,7 @@ public class BattleTests : GameTest
         var dragon = Obj("Anthro").transform;
         var canon = Obj("canon1").transform;
         output += Run("wait 1");
-        var toDragon = (dragon.position - canon.position).normalized;
-        Assert.True(Vector3.Dot(canon.forward, toDragon) > 0.99f);
+        Assert.True(Faces(canon, dragon.position));
         Assert.Equal(1, Obj("healthImage").GetComponent<Image>().fillAmount);
         output += Run("wait 4");
         Assert.InRange(Obj("healthImage").GetComponent<Image>().fillAmount, 0.1f, 0.95f);

@@ -45,6 +45,12 @@ public abstract class GameTest
         for (int i = 0; i < t.childCount; i++) yield return t.GetChild(i);
     }
 
+    protected static bool Faces(Transform t, Vector3 point)
+    {
+        Vector3 f = t.forward, d = (point - t.position).normalized;
+        return f.x * d.x + f.y * d.y + f.z * d.z > 0.999f;
+    }
+
     protected static void NoErrors(string output)
     {
         Assert.DoesNotContain("Error:", output);

@@ -104,8 +104,6 @@ public class SettingsTests : GameTest
         Assert.Equal("12", Obj("foodLabel").GetComponent<Text>().text);
     }
 
-    static bool Faces(Transform t, Vector3 point) { return Vector3.Dot(t.forward, (point - t.position).normalized) > 0.999f; }
-
     [Fact]
     public void ObjectsKeepFacingTheirTargets()
     {

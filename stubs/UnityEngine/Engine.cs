@@ -22,7 +22,6 @@ namespace UnityEngine
         static string nextScene;
         static int frame;
 
-        public static string sceneName { get; private set; }
         public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
 
         public static void RegisterScene(string name, Action build) { builders[name] = build; }
@@ -34,7 +33,7 @@ namespace UnityEngine
             objects.Clear(); invokes.Clear(); routines.Clear(); doomed.Clear();
             DG.Tweening.DOTween.tweens.Clear();
             Time.Reset(); Input.Release(); AudioListener.pause = false; Application.quitRequested = false;
-            nextScene = null; sceneName = null; frame = 0;
+            nextScene = null; frame = 0;
         }
 
         /// <summary>Takes a built object out of the scene, as a prefab asset that Instantiate copies.</summary>
@@ -49,7 +48,6 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             foreach (var g in objects.Where(g => g.transform.parent is null && !g.keep).ToList()) DestroyNow(g);
-            sceneName = name;
             loading = true;
             try { builders[name](); } finally { loading = false; }
             Debug.Log("Loaded scene " + name);

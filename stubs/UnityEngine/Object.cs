@@ -126,7 +126,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInParent<T>()
@@ -142,7 +141,6 @@ namespace UnityEngine
             Walk(transform);
             return list.ToArray();
         }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
     }
 
     public class Behaviour : Component
@@ -168,7 +166,6 @@ namespace UnityEngine
         public void Invoke(string method, float time) { Engine.Schedule(this, method, time, -1); }
         public void InvokeRepeating(string method, float time, float rate) { Engine.Schedule(this, method, time, rate); }
         public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.target == this && i.method == method); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
     }
 }
