@@ -64,37 +64,37 @@ public class SoundManagement : MonoBehaviour
 
     public void OnOfMusic()
     {
-        if (Preferences.Instance.Music == 0)
-        {
-            audioSourceMusic.enabled = false;
-            Preferences.Instance.Music = 1;
-            btnMusicOf.SetActive(true);
-            btnMusicOn.SetActive(false);
-        }
-        else
+        if (Preferences.Instance.Music == 1)
         {
             audioSourceMusic.enabled = true;
             Preferences.Instance.Music = 0;
             btnMusicOf.SetActive(false);
             btnMusicOn.SetActive(true);
         }
+        else
+        {
+            audioSourceMusic.enabled = false;
+            Preferences.Instance.Music = 1;
+            btnMusicOf.SetActive(true);
+            btnMusicOn.SetActive(false);
+        }
     }
 
     public void OnOfSound()
     {
-        if (Preferences.Instance.Sound == 0)
-        {
-            audiosSourcSounds.enabled = false;
-            Preferences.Instance.Sound = 1;
-            btnSoundoff.SetActive(true);
-            btnSoundon.SetActive(false);
-        }
-        else
+        if (Preferences.Instance.Sound == 1)
         {
             audiosSourcSounds.enabled = true;
             Preferences.Instance.Sound = 0;
             btnSoundoff.SetActive(false);
             btnSoundon.SetActive(true);
+        }
+        else
+        {
+            audiosSourcSounds.enabled = false;
+            Preferences.Instance.Sound = 1;
+            btnSoundoff.SetActive(true);
+            btnSoundon.SetActive(false);
         }
     }
 }
