@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     protected readonly string saves = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     protected Session game;
@@ -17,6 +17,11 @@ public abstract class GameTest
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saves);
         Preferences.Instance.Reset();
         AppStore.paid = false;
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(saves)) Directory.Delete(saves, true);
     }
 
     /// <summary>Starts the host at a scene and returns what the first frame printed.</summary>
