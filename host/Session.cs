@@ -45,7 +45,7 @@ namespace Host
             if (words.Length == 0 || Ended) words = new[] { "wait" };
             string Arg(int i) { return words.Length > i ? words[i] : ""; }
             try { Command(words, Arg); }
-            catch (FormatException) { Print("not a number in: " + line); }
+            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException) { Print("not a fitting value in: " + line); }
             var printed = output.ToString();
             output.Clear();
             return printed;
@@ -115,6 +115,7 @@ namespace Host
                 .FirstOrDefault(x => x.m != null);
             if (m.s == null) { Print("click: no " + name + "." + method); return; }
             var p = m.m.GetParameters();
+            if (p.Length > 1) { Print("click: " + method + " takes " + p.Length + " values, a button gives one"); return; }
             object[] args = p.Length == 0 ? new object[0] : new[] { Convert.ChangeType(arg, p[0].ParameterType, CultureInfo.InvariantCulture) };
             Action call = () => Engine.Send(m.s, method, args);
             if (m.s.GetType().Name == "PurchaseScript" && paidPacks.Contains(method)) AppStore.Buy(method, call);

@@ -7,7 +7,7 @@ namespace com.ootii.Cameras
     public class CameraController : MonoBehaviour
     {
         public Transform Anchor;
-        public Vector3 offset = new Vector3(0, 6, -14);
+        readonly Vector3 offset = new Vector3(0, 6, -14);
 
         void LateUpdate()
         {

@@ -10,13 +10,14 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Linear, OutBounce }
+    public enum Ease { OutBounce }
     public enum RotateMode { Fast }
 
     public class Tween
     {
         internal UnityEngine.Object target;
         internal float duration, delay, elapsed;
+        internal int born = Engine.frame;
         internal bool unscaled;
         internal Func<Action<float>> begin;
         Action<float> apply;
@@ -31,8 +32,9 @@ namespace DG.Tweening
         internal bool Advance()
         {
             if (!target) return true;
+            if (born == Engine.frame) return false;
             float dt = unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
-            if (delay > 0) { delay -= dt; return false; }
+            if (delay > 0 && (delay -= dt) > 0) return false;
             if (apply == null) apply = begin();
             elapsed += dt;
             float p = duration <= 0 ? 1 : Math.Min(1, elapsed / duration);

@@ -11,9 +11,8 @@ namespace MalbersAnimations
 
     public class DamageValues
     {
-        public Vector3 Direction;
         public float Amount;
-        public DamageValues(Vector3 direction, float amount) { Direction = direction; Amount = amount; }
+        public DamageValues(Vector3 direction, float amount) { Amount = amount; }
     }
 
     public class Animal : MonoBehaviour, IMDamagable
@@ -31,7 +30,7 @@ namespace MalbersAnimations
     public class MalbersInput : MonoBehaviour
     {
         public bool alwaysForward;
-        public float speed = 1;
+        float speed = 0.5f;
         public void Go() { alwaysForward = true; }
         void Update() { if (alwaysForward) transform.position += transform.forward * speed * Time.deltaTime; }
     }

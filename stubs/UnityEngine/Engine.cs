@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool loading;
         static string nextScene;
-        static int frame;
+        internal static int frame;
 
         public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
 
@@ -41,12 +41,18 @@ namespace UnityEngine
 
         internal static void RequestScene(string name)
         {
-            if (builders.ContainsKey(name)) nextScene = name;
-            else Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            if (Known(name)) nextScene = name;
+        }
+
+        static bool Known(string name)
+        {
+            if (!builders.ContainsKey(name)) Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            return builders.ContainsKey(name);
         }
 
         public static void LoadScene(string name)
         {
+            if (!Known(name)) return;
             foreach (var g in objects.Where(g => g.transform.parent is null && !g.keep).ToList()) DestroyNow(g);
             loading = true;
             try { builders[name](); } finally { loading = false; }
@@ -105,8 +111,16 @@ namespace UnityEngine
         internal static void Wake(Component c)
         {
             if (c is Behaviour b && !b.awoken) { b.awoken = true; if (b is MonoBehaviour) Send(b, "Awake"); }
-            if (c is Behaviour e && e.enabled && e is MonoBehaviour && !e.destroyed && e.gameObject.activeInHierarchy) Send(e, "OnEnable");
+            if (c is Behaviour e && e.enabled && !e.destroyed && e.gameObject.activeInHierarchy) Switch(e, true);
             if (c is ParticleSystem p && p.playOnAwake) p.Play();
+        }
+
+        /// <summary>Sends OnEnable or OnDisable once for each change of a behaviour's live state.</summary>
+        internal static void Switch(Behaviour b, bool on)
+        {
+            if (b.live == on) return;
+            b.live = on;
+            if (b is MonoBehaviour) Send(b, on ? "OnEnable" : "OnDisable");
         }
 
         /// <summary>Sends the messages of an object (and its active children) that became active or inactive.</summary>
@@ -119,7 +133,7 @@ namespace UnityEngine
                 if (active) Wake(c);
                 else
                 {
-                    if (c is MonoBehaviour b && b.enabled && b.awoken) Send(b, "OnDisable");
+                    if (c is Behaviour b) Switch(b, false);
                     routines.RemoveAll(r => r.owner == c);
                     if (c is ParticleSystem p) p.Stop();
                 }
@@ -152,11 +166,8 @@ namespace UnityEngine
         static void DestroyNow(Component c)
         {
             if (c.destroyed) return;
-            if (c is MonoBehaviour b && b.awoken)
-            {
-                if (b.enabled && b.gameObject.activeInHierarchy) Send(b, "OnDisable");
-                Send(b, "OnDestroy");
-            }
+            if (c is Behaviour b) Switch(b, false);
+            if (c is MonoBehaviour m && m.awoken) Send(m, "OnDestroy");
             c.gameObject.components.Remove(c);
             c.destroyed = true;
             invokes.RemoveAll(i => i.target == c);

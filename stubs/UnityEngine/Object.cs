@@ -137,7 +137,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            void Walk(Transform t) { list.AddRange(t.gameObject.components.OfType<T>()); foreach (var c in t.children) Walk(c); }
+            void Walk(Transform t) { if (t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.components.OfType<T>()); foreach (var c in t.children) Walk(c); }
             Walk(transform);
             return list.ToArray();
         }
@@ -145,7 +145,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool enabledField = true, awoken, started;
+        internal bool enabledField = true, awoken, started, live;
         public bool enabled
         {
             get { return enabledField; }
@@ -153,7 +153,7 @@ namespace UnityEngine
             {
                 if (enabledField == value) return;
                 enabledField = value;
-                if (awoken && gameObject.activeInHierarchy && this is MonoBehaviour) Engine.Send(this, value ? "OnEnable" : "OnDisable");
+                if (awoken && gameObject.activeInHierarchy) Engine.Switch(this, value);
             }
         }
     }
