@@ -29,8 +29,9 @@ namespace UnityEngine
         /// <summary>Forgets every object and timer, for a fresh start of the program.</summary>
         public static void Reset()
         {
+            invokes.Clear(); routines.Clear(); doomed.Clear();
             foreach (var g in objects) Mark(g);
-            objects.Clear(); invokes.Clear(); routines.Clear(); doomed.Clear();
+            objects.Clear();
             DG.Tweening.DOTween.tweens.Clear();
             Time.Reset(); Input.Release(); AudioListener.pause = false; Application.quitRequested = false;
             nextScene = null; frame = 0;
