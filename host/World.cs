@@ -8,7 +8,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        /// <summary>A dragon tagged Player: child 0 its shield, then its CanonTarget, its breath and its fire point.</summary>
+        /// <summary>A dragon tagged Player: child 0 its shield (a box around it on layer 2, hidden), then its CanonTarget, its breath and its fire point.</summary>
         static Player Dragon(string name, GameObject parent, float x, float y, float z, bool breath, Camera cam, GameObject fireball, bool active)
         {
             var g = Obj(name, active, parent, x, y, z);
@@ -17,7 +17,7 @@ namespace Host
             g.AddComponent<Animal>();
             g.AddComponent<MalbersInput>();
             g.AddComponent<Animator>();
-            Obj("shield", false, g).tag = "Shield";
+            Box("shield", g, 0, 0, 0, 4, "Shield", false).layer = 2;
             Obj("CanonTarget", true, g).tag = "CanonTarget";
             var player = g.AddComponent<Player>();
             player.myCam = cam;

@@ -213,19 +213,27 @@ public class BattleTests : GameTest
         SaveGame.Save("Anthro", 3);
         var output = ToFight();
         var fill = Obj("shieldFill").GetComponent<Image>();
+        var dragon = Obj("Anthro").GetComponent<Animal>();
+        var shield = dragon.transform.GetChild(0).gameObject;
         Assert.True(Obj("btnShield").activeSelf);
         Assert.InRange(fill.fillAmount, 0.01f, 0.99f);
-        output += Run("wait 4");
+        output += Run("wait 6");
         Assert.True(Obj("shieldReady").activeSelf && Script<TaskManagement>().btnShield.enabled);
-        output += Run("click TaskManagement ActivateShield");
-        Assert.True(Obj("Anthro").transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(dragon.life < 100);
+        output += Run("click TaskManagement ActivateShield", "tap canon1");
+        var life = dragon.life;
+        Assert.True(shield.activeSelf);
         Assert.False(Obj("btnShield").activeSelf);
-        output += Run("wait 9.9");
-        Assert.True(Obj("Anthro").transform.GetChild(0).gameObject.activeSelf);
+        output += Run("wait 9.8");
+        Assert.True(shield.activeSelf);
+        Assert.Equal(life, dragon.life);
+        Assert.True(Obj("canon1").transform.GetChild(2).GetChild(0).GetComponent<Image>().fillAmount < 1);
         output += Run("wait 0.2");
-        Assert.False(Obj("Anthro").transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(shield.activeSelf);
         Assert.True(Obj("btnShield").activeSelf);
         Assert.InRange(fill.fillAmount, 0.001f, 0.1f);
+        output += Run("wait 3");
+        Assert.True(dragon.life < life);
         NoErrors(output);
     }
 

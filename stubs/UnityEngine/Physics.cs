@@ -81,10 +81,16 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static IEnumerable<RaycastHit> All(Ray ray, float maxDistance)
+        /// <summary>The nearest hit; layer 2 (Ignore Raycast) only on every layer.</summary>
+        static RaycastHit Nearest(Ray ray, float maxDistance, bool everyLayer)
+        {
+            return All(ray, maxDistance, everyLayer).OrderBy(h => h.distance).FirstOrDefault();
+        }
+
+        static IEnumerable<RaycastHit> All(Ray ray, float maxDistance, bool everyLayer)
         {
             foreach (var g in Engine.objects.ToList())
-                if (g.activeInHierarchy)
+                if (g.activeInHierarchy && (everyLayer || g.layer != 2))
                     foreach (var b in g.components.OfType<BoxCollider>())
                         if (b.enabled && !b.destroyed && b.Hit(ray) is float t && t >= 0 && t <= maxDistance)
                             yield return new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = b };
@@ -92,7 +98,7 @@ namespace UnityEngine
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
-            hit = All(ray, maxDistance).OrderBy(h => h.distance).FirstOrDefault();
+            hit = Nearest(ray, maxDistance, false);
             return hit.collider != null;
         }
 
@@ -105,7 +111,8 @@ namespace UnityEngine
                     if (!(c is ParticleSystem ps) || !ps.isPlaying || ps.destroyed || !g.activeInHierarchy) continue;
                     var body = ps.GetComponentInParent<Rigidbody>();
                     var dir = body != null && body.velocity.sqrMagnitude > 0 ? body.velocity : ps.transform.forward;
-                    foreach (var hit in All(new Ray(ps.transform.position, dir), ps.collisionRange).OrderBy(h => h.distance).ToList())
+                    var hit = Nearest(new Ray(ps.transform.position, dir), ps.collisionRange, true);
+                    if (hit.collider != null)
                         foreach (var script in g.components.OfType<MonoBehaviour>().ToList())
                             Engine.Send(script, "OnParticleCollision", hit.collider.gameObject);
                     ps.playTime += Time.deltaTime;
