@@ -106,9 +106,13 @@ namespace Host
         }
 
         /// <summary>What a UI button does: calls the public method on the script of the object named NAME, or
-        /// on the scene's first script of type NAME; the app store stands before the gem packs.</summary>
+        /// on the scene's first script of type NAME; the app store stands before the gem packs. A button that is
+        /// off does nothing; SetActive shows or hides the object, as a button wired to it does.</summary>
         void Click(string name, string method, string arg)
         {
+            var named = Find(name);
+            if (named?.GetComponent<Button>() is Button button && !button.enabled) { Print("click: " + name + " is off"); return; }
+            if (method == "SetActive" && named) { named.SetActive(arg == "true"); Frames(1); return; }
             var scripts = Engine.Objects.SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
             var m = scripts.Where(s => s.gameObject.name == name).Concat(scripts.Where(s => s.GetType().Name == name))
                 .Select(s => (s, m: s.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance)))
@@ -146,7 +150,7 @@ namespace Host
             var parts = new List<string> { indent + g.name + (g.activeSelf ? "" : " (inactive)") };
             foreach (var c in g.GetComponents<Component>())
             {
-                if (c is Text t) parts.Add("text \"" + t.text + "\"");
+                if (c is Text t) parts.Add("text \"" + t.text + "\" alpha " + t.color.a.ToString("0.##", CultureInfo.InvariantCulture));
                 if (c is InputField f) parts.Add("input \"" + f.text + "\"");
                 if (c is Image i) parts.Add("image " + (i.sprite ? i.sprite.name + " " : "") + "fill " + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + " alpha " + i.color.a.ToString("0.##", CultureInfo.InvariantCulture));
                 if (c is Slider s) parts.Add("slider " + s.value + "/" + s.maxValue);
@@ -154,7 +158,9 @@ namespace Host
                 if (c is Button b) parts.Add("button " + (b.enabled ? "on" : "off"));
                 if (c is AudioSource a) parts.Add("audio " + (a.enabled ? "on" : "off") + (a.lastPlayed ? " played " + a.lastPlayed.name : ""));
                 if (c is Canvas v) parts.Add("canvas " + (v.enabled ? "on" : "off"));
+                if (c is Renderer r) parts.AddRange(r.material.offsets.Select(o => "offset " + o.Key + " " + o.Value));
             }
+            parts.Add("at " + g.transform.position + " facing " + g.transform.forward);
             Print(string.Join(", ", parts));
             for (int i = 0; i < g.transform.childCount; i++) Show(g.transform.GetChild(i).gameObject, indent + "  ");
         }

@@ -24,6 +24,7 @@ namespace Host
             player.layers.value = 512;
             player.breathFire = breath;
             player.shield = true;
+            (player.addValueL2, player.addValueL3, player.addValueL4, player.addValueL5) = (0.5f, 0.34f, 0.25f, 0.2f);
             player.simpleFire = !breath;
             player.fireBall = fireball;
             player.firePos = Obj("firePos", true, g, 0, 0, 1.5f).transform;

@@ -177,8 +177,6 @@ public class BaseTests : GameTest
         Assert.True(packs[0].transform.GetChild(0).gameObject.activeSelf && packs[0].GetComponent<Button>().enabled);
         Assert.True(packs[1].transform.GetChild(2).gameObject.activeSelf && !packs[1].GetComponent<Button>().enabled);
         Assert.Equal("4", Obj("usesLeft").GetComponent<Text>().text);
-        output += Run("click eggPack1 OnClickThisButton");
-        Assert.True(Shown("getEggTokkenWindow"));
 
         output += WinTokenFight(0);
         Assert.Equal(55, Preferences.Instance.EggTokens);
@@ -191,6 +189,8 @@ public class BaseTests : GameTest
         Run("wait 4", "tap Egg", "wait 0.1");
         packs = Script<GameManager>().eggTokkenPackages;
         Assert.True(packs[0].transform.GetChild(1).gameObject.activeSelf && packs[1].GetComponent<Button>().enabled);
+        Assert.Contains("click: eggPack0 is off", Run("click eggPack0 OnClickThisButton"));
+        Assert.True(Shown("getEggTokkenWindow"));
         NoErrors(output);
     }
 

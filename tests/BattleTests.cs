@@ -322,17 +322,15 @@ public class BattleTests : GameTest
         SaveGame.Save("Anthro", 2);
         SaveGame.Save("Anthrop", 0.6f);
         ToFight();
-        Script<BayatGames.SaveGameFree.Examples.Player>().addValueL2 = 0.5f;
         Run("tap buildingA", "wait 0.3", "tap buildingB", "wait 10");
         Assert.Equal(3, SaveGame.Load("Anthro", 1));
         Assert.Equal(0f, SaveGame.Load("Anthrop", 1f));
 
         SaveGame.Save("Anthrop", 0.2f);
         ToFight();
-        Script<BayatGames.SaveGameFree.Examples.Player>().addValueL3 = 0.3f;
         Run("tap buildingA", "wait 0.3", "tap buildingB", "wait 10");
         Assert.Equal(3, SaveGame.Load("Anthro", 1));
-        Assert.Equal(0.5f, SaveGame.Load("Anthrop", 1f), 3);
+        Assert.Equal(0.54f, SaveGame.Load("Anthrop", 1f), 3);
     }
 
     /// <summary>Three cannons and their breath take a dragon's 100 life in about 17 s of fire.</summary>

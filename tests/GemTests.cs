@@ -27,8 +27,7 @@ public class GemTests : GameTest
         Assert.False(Obj("warnGamePurchaseWindwo").activeSelf);
 
         var owned = Script<NewDragonsWind>();
-        Obj("ownedPlayerWindow").SetActive(true);
-        output += Run("click NewDragonsWind OwnedPlayerWithGems 300");
+        output += Run("click ownedPlayerWindow SetActive true", "click NewDragonsWind OwnedPlayerWithGems 300");
         Assert.Equal((0, 2), (Preferences.Instance.Gem, Preferences.Instance.OwnedPlayer));
         Assert.Equal(new[] { (false, false), (true, false), (true, false), (false, true), (false, true) },
             owned.dragonsButton.Select(b => (b.transform.GetChild(1).gameObject.activeSelf, b.transform.GetChild(2).gameObject.activeSelf)));

@@ -54,9 +54,9 @@ public class SettingsTests : GameTest
         run.WaitForExit();
         Assert.Contains("GameLevel=1 Gem=222 Player=0 UnlockPlayer=1 TutorialCount=0 UserName=Ann", output);
         Assert.Contains("FreshStart=7 OwnedPlayer=1 EggTokens=50", output);
-        Assert.Contains("castle\n", output.Replace("\r", ""));
-        Assert.Contains("eggPack0, button off\n  open (inactive)\n  used\n", output.Replace("\r", ""));
-        Assert.Contains("cardProgress, image fill 0.25 alpha 1\n  cardLevel, text \"Level3\"", output.Replace("\r", ""));
+        Assert.Matches("\ncastle, at [^\n]*\n", output);
+        Assert.Matches("eggPack0, button off, at [^\n]*\n  open \\(inactive\\), at [^\n]*\n  used, at ", output);
+        Assert.Matches("cardProgress, image fill 0.25 alpha 1, at [^\n]*\n  cardLevel, text \"Level3\"", output);
     }
 
     [Fact]
