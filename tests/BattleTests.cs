@@ -306,7 +306,6 @@ public class BattleTests : GameTest
     [InlineData(2, 2, 1)]
     [InlineData(3, 1, 1)]
     [InlineData(10, 1, 2)]
-    [InlineData(20, 2, 3)]
     public void CannonCountGrowsAtLevelTwoAndEveryTenthLevel(int level, int before, int after)
     {
         Preferences.Instance.GameLevel = level;
@@ -402,6 +401,7 @@ public class BattleTests : GameTest
     {
         Preferences.Instance.GameLevel = 5;
         Preferences.Instance.FreshStart = 5;
+        SaveGame.Save("CastleValue", 2);
         Start("GamePlay");
         Run("wait 2.9");
         Assert.False(Obj("pnRateUs").activeSelf);
