@@ -147,12 +147,13 @@ namespace Host
 
         void Show(GameObject g, string indent)
         {
+            string N(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
             var parts = new List<string> { indent + g.name + (g.activeSelf ? "" : " (inactive)") };
             foreach (var c in g.GetComponents<Component>())
             {
-                if (c is Text t) parts.Add("text \"" + t.text + "\" alpha " + t.color.a.ToString("0.##", CultureInfo.InvariantCulture));
+                if (c is Text t) parts.Add("text \"" + t.text + "\" alpha " + N(t.color.a));
                 if (c is InputField f) parts.Add("input \"" + f.text + "\"");
-                if (c is Image i) parts.Add("image " + (i.sprite ? i.sprite.name + " " : "") + "fill " + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + " alpha " + i.color.a.ToString("0.##", CultureInfo.InvariantCulture));
+                if (c is Image i) parts.Add("image " + (i.sprite ? i.sprite.name + " " : "") + "fill " + N(i.fillAmount) + " alpha " + N(i.color.a));
                 if (c is Slider s) parts.Add("slider " + s.value + "/" + s.maxValue);
                 if (c is Toggle o) parts.Add("toggle " + (o.isOn ? "on" : "off"));
                 if (c is Button b) parts.Add("button " + (b.enabled ? "on" : "off"));

@@ -81,7 +81,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>The nearest hit; layer 2 (Ignore Raycast) only on every layer.</summary>
+        /// <summary>The nearest hit; objects on layer 2 (Ignore Raycast) count only with everyLayer.</summary>
         static RaycastHit Nearest(Ray ray, float maxDistance, bool everyLayer)
         {
             return All(ray, maxDistance, everyLayer).OrderBy(h => h.distance).FirstOrDefault();
