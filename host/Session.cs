@@ -53,6 +53,7 @@ namespace Host
 
         void Command(string[] words, Func<int, string> Arg)
         {
+            if (new[] { "click", "tap", "hold", "type", "toggle" }.Contains(words[0])) Engine.Starts();
             switch (words[0])
             {
                 case "wait": Frames(Seconds(Arg(1))); break;

@@ -68,7 +68,7 @@ namespace UnityEngine
             frame++;
             Time.Advance(FrameTime);
             var live = Behaviours();
-            foreach (var b in live.Where(b => !b.started)) if (Runs(b)) { b.started = true; Send(b, "Start"); }
+            Starts(live);
             foreach (var b in live) if (b.started && Runs(b)) Send(b, "Update");
             foreach (var i in invokes.ToList())
             {
@@ -86,6 +86,10 @@ namespace UnityEngine
                 if (d.time <= Time.time) { doomed.Remove(d); if (d.obj is GameObject g) DestroyNow(g); else if (d.obj is Component c) DestroyNow(c); }
             if (nextScene != null) { var n = nextScene; nextScene = null; LoadScene(n); }
         }
+
+        /// <summary>Runs the Start calls still due, as a loaded scene's first frame does before any input.</summary>
+        public static void Starts() { Starts(Behaviours()); }
+        static void Starts(List<MonoBehaviour> live) { foreach (var b in live.Where(b => !b.started)) if (Runs(b)) { b.started = true; Send(b, "Start"); } }
 
         static List<MonoBehaviour> Behaviours()
         {
