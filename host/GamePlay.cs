@@ -62,7 +62,7 @@ namespace Host
             dragCamera.transform.LookAt(Vector3.zero);
             var build = Obj<BuildByRayCast>("BuildByRayCast", true, dragObejct);
             build.myCam = dragCamera;
-            build.layers.value = 512;
+            build.layers.value = 1;
             build.panelStore = ss.store;
             build.buyEggTokenWindwo = ss.buyEggTokkenWindow;
             build.txtTimer = Obj<Text>("castleTimer");

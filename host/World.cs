@@ -21,7 +21,7 @@ namespace Host
             Obj("CanonTarget", true, g).tag = "CanonTarget";
             var player = g.AddComponent<Player>();
             player.myCam = cam;
-            player.layers.value = 512;
+            player.layers.value = 1;
             player.breathFire = breath;
             player.shield = true;
             (player.addValueL2, player.addValueL3, player.addValueL4, player.addValueL5) = (0.5f, 0.34f, 0.25f, 0.2f);

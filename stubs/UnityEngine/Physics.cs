@@ -81,24 +81,24 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>The nearest hit; objects on layer 2 (Ignore Raycast) count only with everyLayer.</summary>
-        static RaycastHit Nearest(Ray ray, float maxDistance, bool everyLayer)
+        /// <summary>The nearest hit on an object whose layer is in layerMask.</summary>
+        static RaycastHit Nearest(Ray ray, float maxDistance, int layerMask)
         {
-            return All(ray, maxDistance, everyLayer).OrderBy(h => h.distance).FirstOrDefault();
+            return All(ray, maxDistance, layerMask).OrderBy(h => h.distance).FirstOrDefault();
         }
 
-        static IEnumerable<RaycastHit> All(Ray ray, float maxDistance, bool everyLayer)
+        static IEnumerable<RaycastHit> All(Ray ray, float maxDistance, int layerMask)
         {
             foreach (var g in Engine.objects.ToList())
-                if (g.activeInHierarchy && (everyLayer || g.layer != 2))
+                if (g.activeInHierarchy && (layerMask & 1 << g.layer) != 0)
                     foreach (var b in g.components.OfType<BoxCollider>())
                         if (b.enabled && !b.destroyed && b.Hit(ray) is float t && t >= 0 && t <= maxDistance)
                             yield return new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = b };
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
         {
-            hit = Nearest(ray, maxDistance, false);
+            hit = Nearest(ray, maxDistance, layerMask);
             return hit.collider != null;
         }
 
@@ -111,7 +111,7 @@ namespace UnityEngine
                     if (!(c is ParticleSystem ps) || !ps.isPlaying || ps.destroyed || !g.activeInHierarchy) continue;
                     var body = ps.GetComponentInParent<Rigidbody>();
                     var dir = body != null && body.velocity.sqrMagnitude > 0 ? body.velocity : ps.transform.forward;
-                    var hit = Nearest(new Ray(ps.transform.position, dir), ps.collisionRange, true);
+                    var hit = Nearest(new Ray(ps.transform.position, dir), ps.collisionRange, -1);
                     if (hit.collider != null)
                         foreach (var script in g.components.OfType<MonoBehaviour>().ToList())
                             Engine.Send(script, "OnParticleCollision", hit.collider.gameObject);

@@ -178,9 +178,7 @@ namespace BayatGames.SaveGameFree.Examples
                 RaycastHit hit;
                 Ray ray = myCam.ScreenPointToRay(Input.mousePosition);
 
-                // layers is passed as the third argument, the maxDistance float overload, so the
-                // LayerMask value becomes a distance and no layer filter applies.
-                if (Physics.Raycast(ray, out hit, layers))
+                if (Physics.Raycast(ray, out hit, Mathf.Infinity, layers))
                 {
                     // Targets are matched by GameObject name, so renaming a scene object breaks
                     // its tap.
