@@ -185,6 +185,11 @@ public class BattleTests : GameTest
         Assert.False(canon);
         Assert.Equal("33%", Text("percentText"));
         Assert.False(Obj("btnShield").activeSelf);
+        // The fire area pressed with no finger down, as a mouse press on a desktop sets it.
+        output += Run("wait 1");
+        Script<PreventRayUI>().touch = true;
+        output += Run("wait 0.02");
+        Assert.True(breath.isPlaying);
         NoErrors(output);
     }
 

@@ -206,10 +206,11 @@ namespace BayatGames.SaveGameFree.Examples
                 print("RayCasting");
                 RaycastHit hit;
                 Ray ray;
-                // With two touches, touch 1 aims when touch 0 is in the bottom fifth of the
-                // screen; otherwise touch 0 aims. Example: at 1080 px height the cutoff is y <
-                // 216.
-                if (Input.touchCount < 2) ray = myCam.ScreenPointToRay(Input.GetTouch(0).position);
+                // With no touch, as on a desktop, the mouse aims. With two touches, touch 1 aims
+                // when touch 0 is in the bottom fifth of the screen; otherwise touch 0 aims.
+                // Example: at 1080 px height the cutoff is y < 216.
+                if (Input.touchCount == 0) ray = myCam.ScreenPointToRay(Input.mousePosition);
+                else if (Input.touchCount < 2) ray = myCam.ScreenPointToRay(Input.GetTouch(0).position);
                 else if (Input.GetTouch(0).position.y < Screen.height/5) ray = myCam.ScreenPointToRay(Input.GetTouch(1).position);
                 else ray = myCam.ScreenPointToRay(Input.GetTouch(0).position);
 
