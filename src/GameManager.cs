@@ -117,6 +117,8 @@ public class GameManager : MonoBehaviour
 
     public void btn_MainMenu()
     {
+        // From the pause panel too: lateMenuGo waits on game time, which btn_pause stops.
+        Time.timeScale = 1;
         StartCoroutine(lateMenuGo());
     }
 
@@ -138,6 +140,7 @@ public class GameManager : MonoBehaviour
         {
             return;
         }
+        Time.timeScale = 0;
         pnGamePlay.SetActive(false);
     }
 

@@ -273,8 +273,12 @@ public class BattleTests : GameTest
         Assert.Equal(3, Preferences.Instance.Player);
         output += Run("click GameManager btn_pause");
         Assert.False(Obj("pnGamePlay").activeSelf);
+        Assert.Equal(0, Time.timeScale);
         output += Run("click GameManager btn_resume");
         Assert.True(Obj("pnGamePlay").activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        output += Run("click GameManager btn_pause", "click GameManager btn_MainMenu", "wait 0.6");
+        Assert.Contains("Loaded scene MainMenu", output);
         NoErrors(output);
     }
 
