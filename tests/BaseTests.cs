@@ -22,7 +22,7 @@ public class BaseTests : GameTest
         Assert.Equal(3, Preferences.Instance.FreshStart);
         output += Run("tap Castle");
         Assert.True(Shown("buildPanel") && !Shown("Castle"));
-        Preferences.Instance.Wood = 9;
+        Preferences.Instance.Wood = 24;
         Assert.Contains("Buy Wood", Run("click BuildByRayCast BuildCastle", "wait 2"));
         Assert.False(Shown("Finish"));
         Preferences.Instance.Wood = 30;

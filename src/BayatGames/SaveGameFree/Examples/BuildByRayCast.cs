@@ -355,8 +355,8 @@ namespace BayatGames.SaveGameFree.Examples
 
         public void BuildCastle()
         {
-            // Needs 10 wood to start, but Timer later takes 25, so Wood can go negative.
-            if(Preferences.Instance.Wood >= 10)
+            // Needs the 25 wood that Timer takes when the castle stands.
+            if(Preferences.Instance.Wood >= 25)
             {
 
                 // Call for Achiement
