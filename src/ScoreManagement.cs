@@ -55,6 +55,7 @@ public class ScoreManagement : MonoBehaviour
 
     public void UpdateWood(int woodCount)
     {
+        delay = 0.5f;
         for (int i = 0; i < woodCount; i++)
         {
             empty.transform.DOScale(1, 0.1f).SetDelay(delay).OnComplete(() =>
@@ -71,6 +72,7 @@ public class ScoreManagement : MonoBehaviour
 
     public void UpdateGems(int gemCount)
     {
+        delay = 0.5f;
 
         for (int i = 0; i < gemCount; i++)
         {
@@ -89,6 +91,7 @@ public class ScoreManagement : MonoBehaviour
 
     public void UpdateFood(int foodCount)
     {
+        delay = 0.5f;
         for (int i = 0; i < foodCount; i++)
         {
             empty.transform.DOScale(1, 0.1f).SetDelay(delay).OnComplete(() =>
@@ -105,6 +108,7 @@ public class ScoreManagement : MonoBehaviour
 
     public void UpdateFood1(int foodCount)
     {
+        delay = 0.5f;
         for (int i = 0; i < foodCount; i++)
         {
             empty.transform.DOScale(1, 0.1f).SetDelay(delay).OnComplete(() =>
@@ -119,6 +123,7 @@ public class ScoreManagement : MonoBehaviour
 
     public void UpdateTokkens(int tokkenCount)
     {
+        delay = 0.5f;
         for (int i = 0; i < tokkenCount; i++)
         {
             empty.transform.DOScale(1, 0.1f).SetDelay(delay).OnComplete(() =>

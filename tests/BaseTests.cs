@@ -112,6 +112,8 @@ public class BaseTests : GameTest
         Assert.Equal("46", Obj("foodText").GetComponent<Text>().text);
         output += Run("tap Wood", "wait 1.5");
         Assert.Equal(78, Preferences.Instance.Wood);
+        output += Run("tap Wood", "wait 1.4");
+        Assert.Equal(86, Preferences.Instance.Wood);
         Start("GamePlay");
         Run("wait 3.1");
         Assert.True(Shown("dialogue8"));
