@@ -45,9 +45,9 @@ public class GameManager : MonoBehaviour
     public GameObject[] eggTokkenPackages;
 
     private int attackfillCount = 0;
-    private int foodCount = 1;
-    private int woodCount = 1;
-    private int gemCount = 1;
+    private int foodCount = 0;
+    private int woodCount = 0;
+    private int gemCount = 0;
     private int tokenCount = 1;
     private float completTime = 0.05f;
 
@@ -222,7 +222,10 @@ public class GameManager : MonoBehaviour
         GameObject.FindGameObjectWithTag("Player").gameObject.GetComponent<Player>().PlayerLevelProgress();
 
         CountingHealth();
-        CountingGem();
+        if (scorCounter.temGemCount >= 1)
+        {
+            CountingGem();
+        }
 
         if (meate)
         {
@@ -232,7 +235,7 @@ public class GameManager : MonoBehaviour
             scorCounter.temFoodCount = scorCounter.temFoodCount;
         
 
-        // Counters start at 1 and step before they check, so a target of 10 shows 2 through 10. A
+        // Counters start at 0 and step before they check, so a target of 10 shows 1 through 10. A
         // target of 0 or less leaves the text untouched.
         if (scorCounter.temFoodCount >= 1)
         {
