@@ -65,6 +65,7 @@ namespace Host
             target.fillIamge = Obj<Image>("healthFill", true, bar);
             var canon = g.AddComponent<Canon>();
             canon.fireBall = fireball;
+            canon.startFireIn = 10;
             canon.firePos = Obj("firePos", true, g, 0, 2, 0).transform;
             canon.firePos.gameObject.AddComponent<FirePoint>();
             if (breath)

@@ -25,8 +25,7 @@ public class Canon : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Fire starts after a fixed 10 s; startFireIn is not used.
-        InvokeRepeating("Fire", 10, fireTimeRepeat);
+        InvokeRepeating("Fire", startFireIn, fireTimeRepeat);
         InvokeRepeating("FindNow", 0,1);
     }
     private void OnDisable()

@@ -42,9 +42,7 @@ namespace MalbersAnimations
                 if (imDmg != null)
                 {
                     imDmg.getDamaged(damag);
-                 // Refreshes the bar of whichever object is tagged Player, not necessarily the one
-                 // that was hit.
-                 GameObject.FindGameObjectWithTag("Player").gameObject.GetComponent<BayatGames.SaveGameFree.Examples.Player>().UpdateLife();
+                 other.GetComponentInParent<BayatGames.SaveGameFree.Examples.Player>().UpdateLife();
                 }
             }
         }

@@ -145,7 +145,7 @@ namespace BayatGames.SaveGameFree.Examples
                 if (stamina >= -.1f)
                     stamina = stamina - staminaReduceValue;
                 Invoke("FireAgain", 0.2f);
-                GameObject fireObject = Instantiate(fireBall, firePos.transform.position, new Quaternion(firePos.localEulerAngles.x, firePos.localEulerAngles.y, firePos.localEulerAngles.z,0));
+                GameObject fireObject = Instantiate(fireBall, firePos.transform.position, firePos.transform.rotation);
 
                 // destroyPower becomes the projectile's damage multiplier.
                 fireObject.GetComponent<MalbersAnimations.MakeDamage>().damageMultiplier = destroyPower;
