@@ -74,7 +74,7 @@ public class PlayerHouse : MonoBehaviour {
     {
         internalObjects.SetActive(true);
         externalCamera.SetActive(false);
-        // Each call starts a new endless rotation chain, and HidePlayers does not stop it.
+        // Each call starts a new endless rotation chain, and HidePlayers stops it.
         StartRotate();
         FindObjectOfType<StartScreens>().startScreen.SetActive(false);
         playerHouseWindwo.SetActive(true);
@@ -91,6 +91,7 @@ public class PlayerHouse : MonoBehaviour {
         playerHouseWindwo.SetActive(false);
         environment.SetActive(true);
         gameObject.GetComponent<BoxCollider>().enabled = true;
+        rotateObject.transform.DOKill();
     }
 
     void ShowInternal()

@@ -22,6 +22,7 @@ public class ShakeObjects : MonoBehaviour
         if (decreasePoint >= totalShakeDuration)
         {
             Debug.LogError("decreasePoint must be less than totalShakeDuration...Exiting");
+            shaking = false;
             yield break;
         }
 

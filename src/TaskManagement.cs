@@ -135,10 +135,11 @@ public class TaskManagement:MonoBehaviour
     IEnumerator InActivateShield()
     {
       
-        // After 10 seconds charging starts again from 0, because ActivateShield reset shielValue.
+        // After 10 seconds charging starts again from 0, because ActivateShield reset shielValue,
+        // unless no cannons are left.
         yield return new WaitForSeconds(10);
-        btnShield.gameObject.SetActive(true);
-        shield = true;
+        btnShield.gameObject.SetActive(canonCount > 0);
+        shield = canonCount > 0;
         GameObject.FindGameObjectWithTag("Player").transform.GetChild(0).gameObject.SetActive(false);
 
     }

@@ -95,5 +95,7 @@ namespace DG.Tweening
         {
             return DOTween.To(t, () => t.color, v => t.color = v, end, duration, Color.Lerp);
         }
+        /// <summary>Drops the target's tweens without their callbacks.</summary>
+        public static int DOKill(this Component target) { return DOTween.tweens.RemoveAll(t => t.target == target); }
     }
 }
