@@ -22,11 +22,14 @@ public class Canon : MonoBehaviour
 
     public float reachTime = 5.0f;
 
+    bool started;
+
     // Use this for initialization
     void Start()
     {
         InvokeRepeating("Fire", startFireIn, fireTimeRepeat);
         InvokeRepeating("FindNow", 0,1);
+        started = true;
     }
     private void OnDisable()
     {
@@ -34,13 +37,14 @@ public class Canon : MonoBehaviour
         CancelInvoke("FindNow");
     }
     /// <summary>
-    /// OnEnable cancels the repeats too, and Start only runs once, so after a disable/enable the
-    /// cannon never fires or retargets again.
+    /// OnEnable cancels the repeats too. Start only runs once, so after a disable/enable OnEnable
+    /// starts the firing and retargeting again.
     /// </summary>
     private void OnEnable()
     {
         CancelInvoke("Fire");
         CancelInvoke("FindNow");
+        if (started) Start();
     }
 
     void FindNow()
