@@ -71,11 +71,11 @@ public class Canon : MonoBehaviour
                 CancelInvoke("Fire");
                 return;
             }
-            GameObject objccc = Instantiate(fireBall, firePos.transform.position, new Quaternion(firePos.localEulerAngles.x, firePos.localEulerAngles.y, firePos.localEulerAngles.z,0));
-            objccc.GetComponent<MakeDamage>().damageMultiplier = destroyPower;
-            objccc.transform.rotation = firePos.transform.rotation;
+            GameObject fireObject = Instantiate(fireBall, firePos.transform.position, new Quaternion(firePos.localEulerAngles.x, firePos.localEulerAngles.y, firePos.localEulerAngles.z,0));
+            fireObject.GetComponent<MakeDamage>().damageMultiplier = destroyPower;
+            fireObject.transform.rotation = firePos.transform.rotation;
             // Fireballs are removed after 3 s whether they hit or not.
-            Destroy(objccc, 3);
+            Destroy(fireObject, 3);
         }
     }
 
