@@ -42,7 +42,7 @@ public class StartScreens: MonoBehaviour
     /// Index into names for the defender label; Random.Range(0, 4) excludes 4, so only the first
     /// four names can be chosen.
     /// </summary>
-    int randomNumver;
+    int defenderIndex;
 
     [Header("Waiting window objects")]
     public GameObject waitingWindow;
@@ -72,7 +72,7 @@ public class StartScreens: MonoBehaviour
 
 
         Invoke("StartFadScreen", 1.0f);
-        randomNumver = Random.Range(0, 4);
+        defenderIndex = Random.Range(0, 4);
 
         // Picks imgs[0] or imgs[1]; imgs needs at least two sprites.
         randomNumber = Random.Range(0, 2);
@@ -354,7 +354,7 @@ public class StartScreens: MonoBehaviour
         FindObjectOfType<PlayersManagment>().ActivatePlayerWithCamera();
 
         waitingWindow.SetActive(true);
-        defenderName.text = names[randomNumver];
+        defenderName.text = names[defenderIndex];
         attackerName.text = Preferences.Instance.UserName.ToString();
         // Versus drops in, then both name panels, then the timer; the countdown only starts after
         // all three tweens end.
