@@ -355,7 +355,7 @@ public class StartScreens: MonoBehaviour
 
         waitingWindow.SetActive(true);
         defenderName.text = names[defenderIndex];
-        attackerName.text = Preferences.Instance.UserName.ToString();
+        attackerName.text = Preferences.Instance.UserName;
         // Versus drops in, then both name panels, then the timer; the countdown only starts after
         // all three tweens end.
         vs.transform.DOLocalMoveY(0, 1.2f).SetEase(Ease.OutBounce).OnComplete(() =>

@@ -48,7 +48,7 @@ public class TaskManagement:MonoBehaviour
 
         // currCount counts destroyed targets; with none tagged, totalEnemies is 0 and the float
         // division gives NaN, or infinity once a target is counted.
-        percentage = ((float)currCount / (float)totalEnemies) * 100;
+        percentage = ((float)currCount / totalEnemies) * 100;
         percentText.text = percentage.ToString();
 
         // Child 0 of the shield button is the fill image; Update needs this set before shield is
@@ -62,8 +62,8 @@ public class TaskManagement:MonoBehaviour
         currCount++;
         // 3 of 12 destroyed gives 25, shown as "25%"; LevelComplete runs on every call once it
         // reaches 100.
-        percentage = ((float)currCount / (float)totalEnemies) * 100;
-        percentText.text = ((int)percentage).ToString() + ("%").ToString();
+        percentage = ((float)currCount / totalEnemies) * 100;
+        percentText.text = ((int)percentage).ToString() + "%";
        if (percentage>=100)
         {
             GM.LevelComplete();

@@ -180,7 +180,7 @@ namespace BayatGames.SaveGameFree.Examples
 
                         Ray ray = myCam.ScreenPointToRay(Input.mousePosition);
                         RaycastHit hit;
-                        if (Physics.Raycast(ray, out hit, Mathf.Infinity, (int)layers))
+                        if (Physics.Raycast(ray, out hit, Mathf.Infinity, layers))
                         {
 
                             target = hit.point;
@@ -214,7 +214,7 @@ namespace BayatGames.SaveGameFree.Examples
                 else if (Input.GetTouch(0).position.y < Screen.height/5) ray = myCam.ScreenPointToRay(Input.GetTouch(1).position);
                 else ray = myCam.ScreenPointToRay(Input.GetTouch(0).position);
 
-                if (Physics.Raycast(ray, out hit, Mathf.Infinity, (int)layers))
+                if (Physics.Raycast(ray, out hit, Mathf.Infinity, layers))
                 {
 
                     target = hit.point;
