@@ -44,12 +44,12 @@ public class ShakeObjects : MonoBehaviour
                 Vector3 shake = defaultPos + Random.insideUnitSphere * decreaseSpeed;
                 shake.z = defaultPos.z; // Keep the Z position the same, in case this is a 2D game
                 objTransform.position = shake;
-                objTransform.rotation = defaultRot * Quaternion.AngleAxis(Random.Range(-2f, 2f), new Vector3(0, 0, 1));
+                objTransform.rotation = defaultRot * Quaternion.AngleAxis(Random.Range(-decreaseAngle, decreaseAngle), new Vector3(0, 0, 1));
             }
             else
             {
                 objTransform.position = defaultPos + Random.insideUnitSphere * decreaseSpeed;
-                objTransform.rotation = defaultRot * Quaternion.AngleAxis(Random.Range(-2f, 2f), new Vector3(1, 1, 1));
+                objTransform.rotation = defaultRot * Quaternion.AngleAxis(Random.Range(-decreaseAngle, decreaseAngle), new Vector3(1, 1, 1));
             }
 
             yield return null;
